@@ -81,6 +81,13 @@ public class RsltMng : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The ranking's answer to SendRanking; any code but Success means the send failed.
+	/// </summary>
+	void SendRankingCallback(APIStatusCode result) {
+		Debug.Log("SendRanking: " + result);
+	}
+
+	/// <summary>
 	/// Moving to z -8 places this scene in front while the next one is created behind it and this
 	/// one fades out.
 	/// </summary>

@@ -83,7 +83,7 @@ public class StartMng : MonoBehaviour {
 		}else if(Application.platform == RuntimePlatform.Android){
 			Application.CaptureScreenshot("screenshotS.png");
 		}else{
-			Application.CaptureScreenshot ("/Users/ixsalor/Documents/Unity_Workspace/LuLoDokoChan/LuLoDokoChan_" + DataMng.AppVer + "/screenshotS.png");
+			Application.CaptureScreenshot ("/Users/developer/Documents/Unity_Workspace/LuLoDokoChan/LuLoDokoChan_" + DataMng.AppVer + "/screenshotS.png");
 		}
 		
 		ClickFlag = false;
