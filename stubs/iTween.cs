@@ -75,10 +75,13 @@ public class iTween : MonoBehaviour
         Destroy(this);
     }
 
-    /// <summary>A time of 0 finishes on the first update; the callback is sent when the tween ends.</summary>
+    /// <summary>
+    /// A time of 0 finishes on the first update; the callback is sent when the tween ends, and not
+    /// once the component is destroyed.
+    /// </summary>
     void Update()
     {
-        if (paused || done) return;
+        if (paused || done || Engine.destroyed.Contains(this)) return;
         elapsed += Time.deltaTime;
         float t = time <= 0 || elapsed >= time - 1e-4f ? 1 : elapsed / time;
         float value = from + (to - from) * t;

@@ -13,6 +13,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+    protected const string Play = "wait 5, tap Start, wait 6";
     protected const string Miss = "tap 368 300";
     protected readonly string Data = Directory.CreateTempSubdirectory().FullName;
     readonly StringWriter output = new StringWriter();
@@ -54,6 +55,13 @@ public abstract class GameTest : IDisposable
     protected void Do(string commands)
     {
         foreach (var c in commands.Split(',')) Program.Do(c.Trim());
+    }
+
+    /// <summary>A game whose five replays are used up, each after its change has run.</summary>
+    protected void UseAllReplays(string platform)
+    {
+        Launch("--platform", platform);
+        Do(Play + ", wait 12.2" + string.Concat(Enumerable.Repeat(", tap ReplayBtn, wait 13.2", 5)));
     }
 
     protected void Prefs(params string[] lines)

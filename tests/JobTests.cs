@@ -2,12 +2,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class JobTests : GameTest
 {
-    const string Play = "wait 5, tap Start, wait 6";
     const string GameOver = "tap StopBtn, tap GiveUp, wait 6";
 
     [Fact]
@@ -61,6 +61,9 @@ public class JobTests : GameTest
         Do("wait 5, tap Share");
         Assert.Contains("ベストスコア：7", Log);
         Assert.Contains("image " + Path.Combine(Data, "files/screenshotS.png") + " (exists)", Log);
+        Launch();
+        Do("wait 5, tap Share");
+        Assert.Contains("image " + Regex.Match(Log, "no folder for (.*)").Groups[1].Value + " (missing)", Log);
     }
 
     [Fact]
@@ -149,12 +152,6 @@ public class JobTests : GameTest
         Assert.NotNull(Obj("ResultScene(Clone)"));
     }
 
-    void UseAllReplays()
-    {
-        Launch("--platform", "Android");
-        Do(Play + ", wait 12.2" + string.Concat(Enumerable.Repeat(", tap ReplayBtn, wait 13.2", 5)));
-    }
-
     [Fact]
     public void ReplayRunsTheChangeBackAndGivesWayToRecovery()
     {
@@ -163,7 +160,7 @@ public class JobTests : GameTest
         Assert.Equal("num4", Sprite("ReplayDig0"));
         Assert.False(Obj("ReplayBtn").GetComponent<Collider2D>().enabled);
         Assert.InRange(Alpha("Fault"), 0.9f, 0.99f);
-        UseAllReplays();
+        UseAllReplays("Android");
         Assert.Equal(0, Alpha("Fault"));
         Assert.Null(Obj("ReplayBtn"));
         Assert.True(Obj("RecoveryBtn").GetComponent<Collider2D>().enabled);
@@ -172,7 +169,7 @@ public class JobTests : GameTest
     [Fact]
     public void RecoveryPlaysAVideoAndGivesFiveReplays()
     {
-        UseAllReplays();
+        UseAllReplays("Android");
         Do("tap RecoveryBtn");
         Assert.NotNull(Obj("RcvryModal"));
         Do("tap RcvrNo, tap RecoveryBtn, tap RcvrYes");

@@ -30,7 +30,7 @@ namespace UnityEngine
                 if (pair.Key is Component from)
                     for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
                         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            if (!f.IsNotSerialized) f.SetValue(pair.Value, Remap(f.GetValue(from), map));
+                            if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(pair.Value, Remap(f.GetValue(from), map));
             Engine.MakeLive(root);
             return root;
         }
