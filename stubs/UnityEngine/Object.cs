@@ -66,7 +66,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         [NonSerialized] internal List<Component> components = new List<Component>();
-        [NonSerialized] internal bool live, dead;
+        [NonSerialized] internal bool live;
         public Transform transform;
         public bool activeSelf { get; internal set; } = true;
 
