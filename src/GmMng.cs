@@ -63,11 +63,11 @@ public class GmMng : MonoBehaviour
 
         if (GameMode == "Normal")
         {
-            // Shuffles QueNo in place by picking from the remaining slots only, so no question
-            // repeats or goes missing.
+            // Shuffles QueNo in place by picking from the remaining slots, this one included, so no
+            // question repeats or goes missing and any order can come.
             for (int i = 0; i < QueNo.Length - 1; i++)
             {
-                int _random = UnityEngine.Random.Range(i + 1, QueNo.Length);
+                int _random = UnityEngine.Random.Range(i, QueNo.Length);
                 string _temp = QueNo[_random];
                 QueNo[_random] = QueNo[i];
                 QueNo[i] = _temp;
@@ -469,14 +469,17 @@ public class GmMng : MonoBehaviour
 
             _temp--;
         }
+
+        SoundMng.mainBGM.volume = 0f;
     }
 
     /// <summary>
-    /// Called when the fade-out finishes. The music restarts at full volume for the next scene, and
-    /// then this scene is destroyed.
+    /// Called when the fade-out finishes. The volume fade is stopped, the music restarts at full
+    /// volume for the next scene, and then this scene is destroyed.
     /// </summary>
     void DisableCompCtr()
     {
+        StopCoroutine("BgmCtr");
         SoundMng.mainBGM.Stop();
         SoundMng.MainBgmFlag = false;
 

@@ -143,16 +143,17 @@ public class QueMng : MonoBehaviour {
 
 		missObj.transform.parent = GameScene.transform;
 
-		// The mark fades over one second and then MissObjDel destroys it; missObj holds only the
-		// newest, so a quick second miss can leave the earlier one behind.
+		// The mark fades over one second and then MissObjDel destroys that same mark, so a quick
+		// second miss does not take the earlier one's place.
 		iTween.FadeTo(missObj, iTween.Hash("alpha",0, "time",1.0f,
 		                                             "oncomplete","MissObjDel",
 		                                             "oncompletetarget",gameObject,
+		                                             "oncompleteparams",missObj,
 		                                             "easeType","linear"));
 	}
 
-	void MissObjDel() {
-		Destroy(missObj);
+	void MissObjDel(GameObject obj) {
+		Destroy(obj);
 	}
 
 	/// <summary>

@@ -24,8 +24,8 @@ public class SelectMenu : MonoBehaviour {
 		
 		if (!SelectMng.ClickFlag && Collider2d != null && Collider2d.name == name) {
 
-			// Locked for every valid tap; PageChange clears it again when Stage5 or Stage7
-			// redisplays.
+			// Locked for every valid tap; PageChange clears it again when Stage5, Stage7 or the last
+			// stage's board redisplays.
 			SelectMng.ClickFlag = true;
 
 			if(PlayerPrefs.GetInt("setSoundFlag") == 0) {

@@ -37,12 +37,12 @@ public class SelectMng : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pages hold 8 boards; the last page number is MaxStageCnt/8 rounded, so with 20 stages it is
-	/// 3 (2.5 rounds up by banker's rounding only to 2).
+	/// Pages hold 8 boards; the last page number is MaxStageCnt/8 rounded up, so with 20 stages it is
+	/// 3.
 	/// </summary>
 	IEnumerator PageChange(string type) {
 		if(type == "Next") {
-			if(PageNo == Mathf.Round(DataMng.MaxStageCnt/8.0f)) {
+			if(PageNo == Mathf.Ceil(DataMng.MaxStageCnt/8.0f)) {
 				PageNo = 1;
 
 				for(int i = 0; i < 8; i++) {
@@ -59,7 +59,7 @@ public class SelectMng : MonoBehaviour {
 		}
 		else if(type == "Prev") {
 			if(PageNo == 1) {
-				PageNo = (int)Mathf.Round(DataMng.MaxStageCnt/8.0f);
+				PageNo = (int)Mathf.Ceil(DataMng.MaxStageCnt/8.0f);
 
 				for(int i = 0; i < 8; i++) {
 					// From page 1, adding MaxStageCnt/8*8 jumps to the last page; with 20 stages

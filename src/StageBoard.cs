@@ -32,8 +32,12 @@ public class StageBoard : MonoBehaviour {
 	}
 
 	void BoardEnable() {
-		// Stages past the last one are left as they are and never faded in by BoardEnable.
+		// Stages past the last one are never faded in by BoardEnable; their stars are switched off so
+		// an unseen star cannot be tapped.
 		if(StageNo > DataMng.MaxStageCnt-1) {
+			for(int i = 0; i < 5; i++) {
+				Stars[i].collider2D.enabled = false;
+			}
 		}
 		else {
 			gameObject.SetActive(true);
@@ -86,9 +90,9 @@ public class StageBoard : MonoBehaviour {
 			                                           "oncompletetarget",gameObject,
 			                                           "easeType","linear"));
 
-			// Only Stage5 or Stage7 reopen input, so paging stays locked until one of those boards
-			// fades in.
-			if(name == "Stage7" || name == "Stage5") {
+			// Stage5, Stage7 or the last stage's board reopens input, so paging stays locked until one
+			// of those boards fades in.
+			if(name == "Stage7" || name == "Stage5" || StageNo == DataMng.MaxStageCnt-1) {
 				SelectMng.ClickFlag = false;
 			}
 		}

@@ -214,6 +214,7 @@ public class JobTests : GameTest
         Do("tap StopBtn, tap Select, wait 2");
         Assert.NotNull(Obj("SelectScene(Clone)"));
         Assert.Null(Obj("GameScene(Clone)"));
+        Assert.Equal(1, SoundMng.mainBGM.volume);
     }
 
     [Fact]
@@ -287,6 +288,7 @@ public class JobTests : GameTest
     [Fact]
     public void PagingWrapsThroughFourPagesBothWays()
     {
+        Prefs("s recStarDB22 x1234");
         Launch();
         Do("wait 5, tap Select, wait 3, tap NextBtn, wait 3");
         var board = One<SelectMng>().Boards[0].GetComponent<StageBoard>();
@@ -296,9 +298,19 @@ public class JobTests : GameTest
         Assert.Equal(4, SelectMng.PageNo);
         Assert.Equal(24, board.StageNo);
         Assert.Equal(0, Alpha("Stage6"));
+        Do("tap PrevBtn, wait 3, tap NextBtn, wait 4");
+        Assert.False(Obj("Stage6").GetComponent<StageBoard>().Stars[0].GetComponent<Collider2D>().enabled);
         Do("tap NextBtn, wait 3");
         Assert.Equal(1, SelectMng.PageNo);
         Assert.Equal(0, board.StageNo);
+
+        Launch();
+        DataMng.MaxStageCnt = 20;
+        Do("wait 5, tap Select, wait 3, tap NextBtn, wait 3, tap NextBtn, wait 3");
+        Assert.Equal(3, SelectMng.PageNo);
+        Assert.Equal("num7", One<SelectMng>().Boards[0].GetComponent<StageBoard>().Digs[0].sprite.name);
+        Do("tap NextBtn, wait 3");
+        Assert.Equal(1, SelectMng.PageNo);
     }
 
     [Fact]

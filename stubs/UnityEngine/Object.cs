@@ -150,6 +150,12 @@ namespace UnityEngine
         {
             Engine.Step(new Engine.Routine { owner = this, body = routine });
         }
+
+        /// <summary>Stops this behaviour's coroutines that were started by that method's name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.Stop(this, methodName);
+        }
     }
 
     /// <summary>Positions add up along the parents; scale and rotation do not move children.</summary>

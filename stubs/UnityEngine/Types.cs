@@ -34,6 +34,7 @@ namespace UnityEngine
     {
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Round(float f) { return (float)Math.Round(f); }
+        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
     }
 
     public static class Random
