@@ -8,7 +8,7 @@ public class CameraSetting : MonoBehaviour
     /// <summary>
     /// A static field is set once when the class loads, so it does not follow later screen changes.
     /// </summary>
-    public static float Ratio = (float)Screen.height / (float)Screen.width;
+    public static float Ratio = (float)Screen.height / Screen.width;
 
     /// <summary>
     /// Runs every frame so rotation or resizing keeps 320 pixels on the short side, e.g. height

@@ -44,8 +44,6 @@ public class CmnMng : MonoBehaviour
     /// </summary>
     void makeUUIDmock()
     {
-        string uuidm;
-
         var moji = new String[] { "q", "w", "e", "r", "t", "y", "u", "i", "o", "p", "a", "s", "d", "f", "g", "h", "j", "k", "l", "z", "x", "c", "v", "b", "n", "m" };
 
         // Range with int bounds excludes the upper bound, so 0..25 covers all 26 letters.
@@ -57,9 +55,7 @@ public class CmnMng : MonoBehaviour
         // Upper bound 100000000 is exclusive, so the number always has exactly eight digits.
         int rand8 = UnityEngine.Random.Range(10000000, 100000000);
 
-        uuidm = mojix5 + mojix4 + mojix3 + mojix2 + mojix1 + rand8;
-
-        PlayerPrefs.SetString("setUUIDmock", uuidm);
+        PlayerPrefs.SetString("setUUIDmock", mojix5 + mojix4 + mojix3 + mojix2 + mojix1 + rand8);
         // Saved right away so the id survives a crash before the next normal save.
         PlayerPrefs.Save();
     }

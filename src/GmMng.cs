@@ -304,8 +304,7 @@ public class GmMng : MonoBehaviour
         // appears once.
         if (StarDB[_queCnt].IndexOf(_no.ToString()) != -1)
         {
-            string _DB = StarDB[_queCnt].Replace(_no.ToString(), "x");
-            StarDB[_queCnt] = _DB;
+            StarDB[_queCnt] = StarDB[_queCnt].Replace(_no.ToString(), "x");
             StarCnt++;
         }
 
@@ -339,8 +338,7 @@ public class GmMng : MonoBehaviour
 
         if (StarDB[_queCnt].IndexOf(_no.ToString()) != -1)
         {
-            string _DB = StarDB[_queCnt].Replace(_no.ToString(), "x");
-            StarDB[_queCnt] = _DB;
+            StarDB[_queCnt] = StarDB[_queCnt].Replace(_no.ToString(), "x");
             StarCnt++;
         }
 
@@ -458,16 +456,15 @@ public class GmMng : MonoBehaviour
     /// </summary>
     IEnumerator BgmCtr()
     {
-        float vol = (SoundMng.mainBGM.volume * 100);
-        int _temp = (int)vol;
+        int vol = (int)(SoundMng.mainBGM.volume * 100);
 
-        while (_temp > 0)
+        while (vol > 0)
         {
-            SoundMng.mainBGM.volume = _temp / 100f;
+            SoundMng.mainBGM.volume = vol / 100f;
 
             yield return null;
 
-            _temp--;
+            vol--;
         }
 
         SoundMng.mainBGM.volume = 0f;

@@ -133,10 +133,10 @@ public class StartMng : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 		
 		if(SceneName == "SelectScene"){
-			GameObject SelectSceneObj = Instantiate(SelectScene) as GameObject;
+			Instantiate(SelectScene);
 		}else if(SceneName == "GameScene"){
 			GmMng.GameMode = "Normal";
-			GameObject GameSceneObj = Instantiate(GameScene) as GameObject;
+			Instantiate(GameScene);
 			StartCoroutine("BgmCtr");
 
 			ADGUnitySDK_BN.hideADG();
