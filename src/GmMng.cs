@@ -140,12 +140,12 @@ public class GmMng : MonoBehaviour
         }
 
         // "-"[0] is the char '-', which the .NET 3.5 Split(params char[]) overload accepts.
-        string[] _temp = QueNo[GameScore].Split("-"[0]);
+        string[] _parts = QueNo[GameScore].Split("-"[0]);
 
-        int _queCnt = int.Parse(_temp[0]);
-        int _no = int.Parse(_temp[1]);
+        int _stageNo = int.Parse(_parts[0]);
+        int _no = int.Parse(_parts[1]);
 
-        QueObj = (GameObject)Instantiate(Ques[_queCnt]);
+        QueObj = (GameObject)Instantiate(Ques[_stageNo]);
         QueObj.transform.parent = gameObject.transform;
 
         QueMng.No = _no;
@@ -176,7 +176,7 @@ public class GmMng : MonoBehaviour
         {
             // A digit still present in the stage string means the question is not yet starred, so
             // it is marked NEW.
-            if (StarDB[_queCnt].IndexOf(_no.ToString()) != -1)
+            if (StarDB[_stageNo].IndexOf(_no.ToString()) != -1)
             {
                 _newFlag = true;
             }
@@ -295,16 +295,16 @@ public class GmMng : MonoBehaviour
     /// </summary>
     void CorrectCtr()
     {
-        string[] _temp = QueNo[GameScore].Split("-"[0]);
+        string[] _parts = QueNo[GameScore].Split("-"[0]);
 
-        int _queCnt = int.Parse(_temp[0]);
-        int _no = int.Parse(_temp[1]);
+        int _stageNo = int.Parse(_parts[0]);
+        int _no = int.Parse(_parts[1]);
 
         // Replace changes every matching digit, but the numbers are single digits 0-4, so each
         // appears once.
-        if (StarDB[_queCnt].IndexOf(_no.ToString()) != -1)
+        if (StarDB[_stageNo].IndexOf(_no.ToString()) != -1)
         {
-            StarDB[_queCnt] = StarDB[_queCnt].Replace(_no.ToString(), "x");
+            StarDB[_stageNo] = StarDB[_stageNo].Replace(_no.ToString(), "x");
             StarCnt++;
         }
 
@@ -331,14 +331,14 @@ public class GmMng : MonoBehaviour
     /// </summary>
     void FullComboCtr()
     {
-        string[] _temp = QueNo[GameScore].Split("-"[0]);
+        string[] _parts = QueNo[GameScore].Split("-"[0]);
 
-        int _queCnt = int.Parse(_temp[0]);
-        int _no = int.Parse(_temp[1]);
+        int _stageNo = int.Parse(_parts[0]);
+        int _no = int.Parse(_parts[1]);
 
-        if (StarDB[_queCnt].IndexOf(_no.ToString()) != -1)
+        if (StarDB[_stageNo].IndexOf(_no.ToString()) != -1)
         {
-            StarDB[_queCnt] = StarDB[_queCnt].Replace(_no.ToString(), "x");
+            StarDB[_stageNo] = StarDB[_stageNo].Replace(_no.ToString(), "x");
             StarCnt++;
         }
 

@@ -39,14 +39,14 @@ public class QueMng : MonoBehaviour {
 
 		Faults[No].SetActive(true);
 
-		int a = 1;
-		if(Replay) a = 0;
+		int alpha = 1;
+		if(Replay) alpha = 0;
 
 		// The one second pause happens before either tween starts, so the part and the time bar
 		// begin together.
 		yield return new WaitForSeconds(1.0f);
 
-		iTween.FadeTo(Faults[No], iTween.Hash("alpha", a, "time", cTime,
+		iTween.FadeTo(Faults[No], iTween.Hash("alpha", alpha, "time", cTime,
 		                                           "easeType","linear"));
 
 		iTween.ScaleTo(TimeBar, iTween.Hash("x", 436, "time", cTime,
