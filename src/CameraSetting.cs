@@ -16,7 +16,7 @@ public class CameraSetting : MonoBehaviour
     /// </summary>
     void Update()
     {
-        float autoScale = Mathf.Min(Screen.width, Screen.height) / 320f;
+        float autoScale = Mathf.Min(Screen.width, Screen.height) / (targetHeight / 2f);
         camera.orthographicSize = (Screen.height / autoScale) / pixelsToUnits;
     }
 }

@@ -48,7 +48,7 @@ public class GmMng : MonoBehaviour
     public GameObject ContinueModal;
 
     public static bool ClickFlag, StartFlag, ContinueFlag;
-    public static string[] StarDB = new string[30];
+    public static string[] StarDB = new string[DataMng.MaxStageCnt];
     public static string SlctNo;
 
     void Awake()

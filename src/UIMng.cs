@@ -28,7 +28,7 @@ public class UIMng : MonoBehaviour
     void DispCtr()
     {
         DispS = Mathf.Min(Screen.width, Screen.height) / (CameraSetting.targetHeight / 2f);
-        DispW = Screen.width / DispS / 100f;
-        DispH = Screen.height / DispS / 100f;
+        DispW = Screen.width / DispS / CameraSetting.pixelsToUnits;
+        DispH = Screen.height / DispS / CameraSetting.pixelsToUnits;
     }
 }
