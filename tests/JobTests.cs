@@ -1,4 +1,4 @@
-// One short test for each job of shared/jobs.md, through the host's scenes and commands.
+// One short test for each job the game offers, through the host's scenes and commands.
 using System;
 using System.IO;
 using System.Linq;
