@@ -10,7 +10,7 @@ public class iTween : MonoBehaviour
 {
     string kind;
     float from, to, time, elapsed;
-    bool paused, done;
+    bool paused;
     Hashtable args;
 
     public static Hashtable Hash(params object[] args)
@@ -39,7 +39,7 @@ public class iTween : MonoBehaviour
     /// <summary>A new tween replaces the one of the same kind already on the target.</summary>
     static void Launch(GameObject target, string kind, float from, object to, Hashtable args)
     {
-        foreach (var old in Tweens(target).Where(t => t.kind == kind)) old.End();
+        foreach (var old in Tweens(target).Where(t => t.kind == kind)) Destroy(old);
         var tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.from = from;
@@ -50,7 +50,7 @@ public class iTween : MonoBehaviour
 
     static iTween[] Tweens(GameObject target)
     {
-        return target.components.OfType<iTween>().Where(t => !t.done).ToArray();
+        return target.components.OfType<iTween>().Where(t => !Engine.destroyed.Contains(t)).ToArray();
     }
 
     public static void Pause(GameObject target)
@@ -66,13 +66,7 @@ public class iTween : MonoBehaviour
     /// <summary>Ends the target's tweens without their callbacks.</summary>
     public static void Stop(GameObject target)
     {
-        foreach (var t in Tweens(target)) t.End();
-    }
-
-    void End()
-    {
-        done = true;
-        Destroy(this);
+        foreach (var t in Tweens(target)) Destroy(t);
     }
 
     /// <summary>
@@ -81,7 +75,7 @@ public class iTween : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (paused || done || Engine.destroyed.Contains(this)) return;
+        if (paused || Engine.destroyed.Contains(this)) return;
         elapsed += Time.deltaTime;
         float t = time <= 0 || elapsed >= time - 1e-4f ? 1 : elapsed / time;
         float value = from + (to - from) * t;
@@ -96,7 +90,7 @@ public class iTween : MonoBehaviour
             transform.localScale = new Vector3(value, s.y, s.z);
         }
         if (t < 1) return;
-        End();
+        Destroy(this);
         if (args.ContainsKey("oncomplete"))
             ((GameObject)(args["oncompletetarget"] ?? gameObject)).SendMessage((string)args["oncomplete"], args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
     }
