@@ -33,7 +33,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Round(float f) { return (float)Math.Round(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
     }
 
