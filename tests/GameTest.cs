@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 {
     protected const string Play = "wait 5, tap Start, wait 6";
     protected const string Miss = "tap 368 300";
+    protected const string GameOver = "tap StopBtn, tap GiveUp, wait 6";
     protected readonly string Data = Directory.CreateTempSubdirectory().FullName;
     readonly StringWriter output = new StringWriter();
 

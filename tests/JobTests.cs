@@ -8,8 +8,6 @@ using Xunit;
 
 public class JobTests : GameTest
 {
-    const string GameOver = "tap StopBtn, tap GiveUp, wait 6";
-
     [Fact]
     public void StartUpWritesDefaultsSetsUpAdsAndOpensTheTitle()
     {

@@ -84,7 +84,7 @@ public class RuleTests : GameTest
     {
         Prefs("i recBestScr 5");
         Launch();
-        Do(Play + ", tap StopBtn, tap GiveUp, wait 6, tap InstObj(Clone)");
+        Do(Play + ", " + GameOver + ", tap InstObj(Clone)");
         Assert.Equal(5, PlayerPrefs.GetInt("recBestScr"));
         Assert.False(Obj("BestText").GetComponent<SpriteRenderer>().enabled);
         Assert.DoesNotContain("Lobi send", Log);
